@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using Microsoft.Practices.Composite.Regions;
+using PrismExtensions.Infrastructure;
+using PrismExtensions.MVVM;
+
+namespace PrismExtensions.Navigation
+{
+    public class PrismViewLoadingService : IPrismViewLoadingService
+    {
+        readonly IRegionManager _regionManager;
+        readonly IViewNavigationContextInformationParsingService _viewNavigationContextInformationParsingService;
+        readonly IViewRegistrationService _viewRegistrationService;
+		private readonly ILoadedModulesRegistrationService _loadedModulesRegistrationService;
+		private readonly IPrismModuleLoadingService _prismModuleLoadingService;
+
+        public PrismViewLoadingService(IRegionManager regionManager, IViewNavigationContextInformationParsingService viewNavigationContextInformationParsingService, IViewRegistrationService viewRegistrationService, ILoadedModulesRegistrationService loadedModulesRegistrationService, IPrismModuleLoadingService prismModuleLoadingService)
+        {
+            _regionManager = regionManager;
+            _viewNavigationContextInformationParsingService = viewNavigationContextInformationParsingService;
+            _viewRegistrationService = viewRegistrationService;
+			_loadedModulesRegistrationService = loadedModulesRegistrationService;
+			_prismModuleLoadingService = prismModuleLoadingService;
+        }
+
+        #region IPrismViewLoadingService Members
+
+        /// <summary>
+        /// Records the URL, then either downloads the module and shows the view once the download
+        /// finishes, or shows it straight away.
+        /// </summary>
+        public void LoadUrlToRegion(string newUrl, string regionName)
+        {
+            var moduleAndViewInformation = _viewNavigationContextInformationParsingService.ParsePath(newUrl);
+            // Every URL ever requested is kept, and handlers always read the last one, so only the
+            // most recent navigation is shown after a download.
+            streams.Add(newUrl);
+
+			if (_prismModuleLoadingService.ModuleNeedsToBeLoaded(moduleAndViewInformation.ModuleName))
+			{
+				// A fresh subscription is added for each download. It is removed when any
+				// DownloadCompleted arrives, matching or not.
+				_prismModuleLoadingService.ModuleDownloadStateChanged += ModuleDownloadStateChanged;
+				_prismModuleLoadingService.LoadModule(moduleAndViewInformation.ModuleName);
+			}
+			else
+			{
+				ViewItemWhenMoreInformationIsAvailable(moduleAndViewInformation.ViewName, regionName, newUrl);
+			}
+        }
+
+		void ModuleDownloadStateChanged(object sender, ModuleDownloadStateChangedEventArgs e)
+		{
+			// The URL is parsed again from the latest request, not from the one that started this
+			// download.
+			var moduleAndViewInformation = _viewNavigationContextInformationParsingService.ParsePath(streams[streams.Count - 1]);
+
+			// The URL-friendly name is compared with the module name from the path.
+			if (e.ModuleUrlFriendlyName == moduleAndViewInformation.ModuleName)
+			{
+				if(e.ModuleDownloadStatus == ModuleDownloadStatus.DownloadCompleted)
+				{
+					if(e.ThereWereErrors)
+					{
+						// This throws on the dispatcher thread that raised the event, so the
+						// subscription is not removed on this path.
+						throw new Exception("Errors occurred downloading module " + e.ModuleName, e.Error);
+					}
+
+					_loadedModulesRegistrationService.RegisterModuleLoaded(e.ModuleName);
+					// ParsePath never sets RegionName, so the region passed here comes from the
+					// parsed data, not from the regionName given to LoadUrlToRegion.
+					ViewItemWhenMoreInformationIsAvailable(moduleAndViewInformation.ViewName, moduleAndViewInformation.RegionName, streams[streams.Count - 1]);
+				}
+			}
+
+			if(e.ModuleDownloadStatus == ModuleDownloadStatus.DownloadCompleted)
+			{
+				_prismModuleLoadingService.ModuleDownloadStateChanged -= ModuleDownloadStateChanged;
+			}
+		}
+
+		IList<string> streams = new List<string>();
+
+        /// <summary>
+        /// The second parameter is used as the region name.
+        /// </summary>
+        void ViewItemWhenMoreInformationIsAvailable(string viewName, string moduleName, string originalStream)
+        {
+            var viewItem = _viewRegistrationService.CreateViewItem(viewName);
+
+            // The view is only added when no region name is given, when the region does not exist,
+            // or when the region is Main or Aux.
+            if (regionIsViewAware(moduleName, viewItem))
+            {
+                var wrappedViewItem = PrismViewItem.Wrap(viewItem);
+                wrappedViewItem.OriginalStream = originalStream;
+
+                var region = _regionManager.Regions[moduleName];
+                region.Add(wrappedViewItem);
+
+                var view = wrappedViewItem;
+                OnViewLoadCompleted(wrappedViewItem);
+
+                if (view is FrameworkElement)
+                {
+                    // A FrameworkElement's Tag is read as the current main URL and must not be
+                    // null here.
+                    _currentMainRegionUrl = ((FrameworkElement) view).Tag.ToString();
+                }
+            }
+        }
+
+        bool IsRegionViewAware(IRegion region)
+        {
+            // Both Main and Aux must exist in the region manager, or the indexer throws.
+            return (region == _regionManager.Regions["Main"] || // These are the only built-in modules we support
+                    region == _regionManager.Regions["Aux"]); // These are the only built-in modules we support
+        }
+
+
+        bool regionIsViewAware(string moduleName, object viewItem)
+        {
+            return string.IsNullOrEmpty(moduleName) || !_regionManager.Regions.ContainsRegionWithName(moduleName) || IsRegionViewAware(_regionManager.Regions[moduleName]);
+        }
+
+        public string CurrentMainRegionUrl
+        {
+            get { return _currentMainRegionUrl; }
+        }
+
+        string _currentMainRegionUrl;
+
+        #endregion
+
+        #region IPrismViewLoadingService-Wanna-be
+
+        public event EventHandler<ViewLoadEventArgs> ViewLoadCompleted;
+
+        protected void OnViewLoadCompleted(PrismViewItem loadedPrismViewItem)
+        {
+            var handler = ViewLoadCompleted;
+            if (handler != null)
+            {
+                handler(this, new ViewLoadEventArgs {PrismViewItem = loadedPrismViewItem});
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Windows;
+using Microsoft.Practices.Composite.Modularity;
+
+namespace PrismNavigationFramework.Infrastructure
+{
+    /// <summary>
+    /// Loads modules on demand by friendly name and raises ModuleDownloadStateChanged on the UI
+    /// thread when a download completes.
+    /// </summary>
+    public class PrismModuleLoadingService : IPrismModuleLoadingService
+    {
+        private readonly IModuleManager _moduleManager;
+        private readonly ILoadedModulesRegistrationService _loadedModulesRegistrationService;
+        private readonly IModuleNamesRegistrationService _moduleNameTranslationService;
+
+        public PrismModuleLoadingService(IModuleManager moduleManager, 
+            ILoadedModulesRegistrationService loadedModulesRegistrationService, 
+            IModuleNamesRegistrationService moduleNameTranslationService)
+        {
+            _loadedModulesRegistrationService = loadedModulesRegistrationService;
+            _moduleNameTranslationService = moduleNameTranslationService;
+            _moduleManager = moduleManager;
+            // Subscribed once per instance; the container registers this service as a singleton,
+            // so completions are not reported twice.
+            _moduleManager.LoadModuleCompleted += ModuleManagerLoadModuleCompleted;
+        }
+
+        private void ModuleManagerLoadModuleCompleted(object sender, LoadModuleCompletedEventArgs e)
+        {
+            // Let's use the UI thread to call methods to notify other classes that this module was downloaded.
+            Deployment.Current.Dispatcher.BeginInvoke(() => OnModuleDownloadStateChanged(e.ModuleInfo.ModuleName, ModuleDownloadStatus.DownloadCompleted, e.Error));
+        }
+
+        /// <summary>
+        /// A settable delegate property rather than an event, so assignment replaces every existing
+        /// subscriber.
+        /// </summary>
+        public EventHandler<ModuleDownloadStateChangedEventArgs> ModuleDownloadStateChanged { get; set; }
+
+        protected void OnModuleDownloadStateChanged(string moduleName, ModuleDownloadStatus status)
+        {
+            OnModuleDownloadStateChanged(moduleName, status, null);
+        }
+
+        protected void OnModuleDownloadStateChanged(string moduleName, ModuleDownloadStatus status, Exception error)
+        {
+            // Copied to a local so a concurrent unsubscribe cannot null it between the check and
+            // the call.
+            var source = ModuleDownloadStateChanged;
+
+            if (source != null)
+            {
+                source(this, new ModuleDownloadStateChangedEventArgs { ModuleName = moduleName, ModuleDownloadStatus = status, Error = error });
+            }
+        }
+
+        public bool ModuleNeedsToBeLoaded(string moduleName)
+        {
+            return (!_loadedModulesRegistrationService.ModuleIsLoaded(moduleName));
+        }
+
+        /// <summary>
+        /// Raises StartingDownload synchronously, then queues the actual load so the caller returns
+        /// before the download starts.
+        /// </summary>
+        public void LoadModule(string moduleUrlFriendlyName)
+        {
+            try
+            {
+                OnModuleDownloadStateChanged(moduleUrlFriendlyName, ModuleDownloadStatus.StartingDownload);
+
+                // First, we need to get the real module name (not the user-friendly module name, which the method receives as a parameter)
+                var realModuleName = _moduleNameTranslationService.GetRealModuleName(moduleUrlFriendlyName);
+
+                // Loading the module through the UI thread's dispatcher so the interaction with the application is not blocked.
+                try
+                {
+                    // Only the queuing is guarded here; exceptions thrown later by LoadModule run
+                    // on the dispatcher, outside this try.
+                    Deployment.Current.Dispatcher.BeginInvoke(() => _moduleManager.LoadModule(realModuleName));
+                }
+                catch (Exception ex)
+                {
+                    Deployment.Current.Dispatcher.BeginInvoke(() => OnModuleDownloadStateChanged(moduleUrlFriendlyName, ModuleDownloadStatus.DownloadCompleted, ex));
+                }
+            }
+            catch (Exception ex)
+            {
+                // Listeners see the failure as a completed download with an error before the
+                // exception propagates.
+                OnModuleDownloadStateChanged(moduleUrlFriendlyName, ModuleDownloadStatus.DownloadCompleted, ex);
+                throw;
+            }
+        }
+    }
+}

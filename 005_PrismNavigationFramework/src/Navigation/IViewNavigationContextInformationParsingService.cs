@@ -1,0 +1,7 @@
+namespace PrismNavigationFramework.Navigation
+{
+    public interface IViewNavigationContextInformationParsingService
+    {
+        ViewNavigationContextInformation ParsePath(string path);
+    }
+}
