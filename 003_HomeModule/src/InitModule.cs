@@ -3,7 +3,6 @@ using Microsoft.Practices.Composite.Modularity;
 using PrismNavigationFramework.MVVM;
 using PrismNavigationFramework.Navigation;
 using System.Diagnostics.Contracts;
-using Microsoft.Practices.Composite;
 
 
 namespace HomeModule

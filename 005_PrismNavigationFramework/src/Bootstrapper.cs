@@ -1,7 +1,8 @@
 using PrismNavigationFramework.Infrastructure;
 using PrismNavigationFramework.MVVM;
 using PrismNavigationFramework.Navigation;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 namespace PrismNavigationFramework
 {

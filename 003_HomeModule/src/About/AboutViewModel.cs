@@ -3,7 +3,6 @@ using PrismNavigation.App.Infrastructure;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using PrismNavigationFramework.MVVM;
 using PrismNavigationFramework.Navigation;
-using Microsoft.Practices.Composite;
 using HomeModule.Index;
 
 namespace HomeModule.About

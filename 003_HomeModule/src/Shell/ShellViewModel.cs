@@ -45,10 +45,10 @@ namespace HomeModule.Shell
         /// <param name="e">Download State Changed Event.</param>
         private void OnModuleDownloadStateChanged(object sender, ModuleDownloadStateChangedEventArgs e)
         {
-            // Any status other than Downloading clears the flag, so a failed or finished download
+            // Any status other than StartingDownload clears the flag, so a failed or finished download
             // both hide the indicator.
             WeAreLoadingModule =
-                (e.ModuleDownloadStatus == ModuleDownloadStatus.Downloading);
+                (e.ModuleDownloadStatus == ModuleDownloadStatus.StartingDownload);
         }
 
         public bool WeAreLoadingModule

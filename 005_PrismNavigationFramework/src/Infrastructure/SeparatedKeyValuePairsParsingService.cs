@@ -8,7 +8,7 @@ namespace PrismNavigationFramework.Infrastructure
     /// <summary>
     /// Class to extract config information from a specified format.
     /// </summary>
-    public class SeparatedKeyValuePairsParsingService : IKeyValuePairsParsingService
+    public partial class SeparatedKeyValuePairsParsingService : IKeyValuePairsParsingService
     {
         public SeparatedKeyValuePairsParsingService()
         {

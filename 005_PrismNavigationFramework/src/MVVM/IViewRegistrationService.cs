@@ -18,7 +18,8 @@ namespace PrismNavigationFramework.MVVM
         /// <summary>
         /// Registers all the viewmodels that are subclasses of <see cref="ViewModel{T}"/> with their respective views.
         /// </summary>
-        void RegisterViewsAndTheirViewModels();
+        /// <param name="assembly">The assembly whose view models are registered.</param>
+        void RegisterViewsAndTheirViewModels(System.Reflection.Assembly assembly);
 
         /// <summary>
         /// Registers a pair view interface/concrete view type to a viewmodel type, and uses a default naming convention to setup url and module name pair information.

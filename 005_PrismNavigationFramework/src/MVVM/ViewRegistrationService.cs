@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Microsoft.Practices.Composite.Modularity;
-using Microsoft.Practices.Unity;
+using Unity;
 using PrismNavigationFramework.Infrastructure;
 using PrismNavigationFramework.Navigation;
 
@@ -146,12 +146,10 @@ namespace PrismNavigationFramework.MVVM
         /// <summary>
         /// Registers all the viewmodels that are subclasses of <see cref="ViewModel{T}"/> with their respective views.
         /// </summary>
-        public void RegisterViewsAndTheirViewModels()
+        public void RegisterViewsAndTheirViewModels(System.Reflection.Assembly assembly)
         {
-            // GetCallingAssembly scans the caller's assembly, so the call has to come from the
-            // assembly holding the view models.
-            var callingAssembly = System.Reflection.Assembly.GetCallingAssembly();
-            var types = callingAssembly.GetTypes().Where(p => typeof(IAcceptView).IsAssignableFrom(p));
+            // Scans the assembly the module passes in, the one holding its view models.
+            var types = assembly.GetTypes().Where(p => typeof(IAcceptView).IsAssignableFrom(p));
 
             foreach (Type type in types)
             {

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace PrismNavigationFramework.Navigation
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Composite.UnityExtensions;
-using Microsoft.Practices.Unity;
+using Unity;
 using PrismNavigationFramework.Navigation.Controls;
 using PrismNavigationFramework.RegionAdapters;
 

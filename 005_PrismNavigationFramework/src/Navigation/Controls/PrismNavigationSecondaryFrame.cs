@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Controls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using PrismNavigationFramework.Navigation;
 
 namespace PrismNavigationFramework.Navigation.Controls

@@ -3,9 +3,9 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
-namespace PrismExtensions.Navigation.Controls
+namespace PrismNavigationFramework.Navigation.Controls
 {
     /// <summary>
     /// Main navigation host. It loads whatever the browser address points to into the main region

@@ -1,4 +1,4 @@
-namespace PrismExtensions.Navigation
+namespace PrismNavigationFramework.Navigation
 {
 	/// <summary>
 	/// Run on the captured context to build content; its return value becomes the navigation

@@ -1,7 +1,7 @@
-using PrismExtensions.Navigation;
-using PrismExtensions.Infrastructure;
+using PrismNavigationFramework.Navigation;
+using PrismNavigationFramework.Infrastructure;
 
-namespace PrismExtensions.MVVM
+namespace PrismNavigationFramework.MVVM
 {
     public class UrlViewInitializationDataParsingService : IViewInitializationDataParsingService
     {

@@ -1,8 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.Threading;
+using System.Windows.Navigation;
 
-namespace PrismExtensions.Navigation
+namespace PrismNavigationFramework.Navigation
 {
 	/// <summary>
 	/// Subclasses choose sync or async per URI through GetLoadBehavior and override the matching

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace PrismExtensions.Navigation.Controls
+namespace PrismNavigationFramework.Navigation.Controls
 {
     /// <summary>
     /// Keeps the old and new content in two presenters so the template can animate between them.

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace PrismExtensions.Infrastructure
+namespace PrismNavigationFramework.Infrastructure
 {
 	/// <summary>
 	/// Parses "a=1;b=2" into the pairs a→1 and b→2.
 	/// </summary>
-	public class SeparatedKeyValuePairsParsingService : IKeyValuePairsParsingService
+	public partial class SeparatedKeyValuePairsParsingService : IKeyValuePairsParsingService
 	{
 		public IDictionary<string, string> Parse(string stringToParse)
 		{

@@ -1,7 +1,8 @@
 using System;
 using System.Threading;
+using System.Windows.Navigation;
 
-namespace PrismExtensions.Navigation
+namespace PrismNavigationFramework.Navigation
 {
 	/// <summary>
 	/// Adds a typed value that EndInvoke returns once the operation has completed.

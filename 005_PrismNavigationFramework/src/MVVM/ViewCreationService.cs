@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using System.Windows;
-using Microsoft.Practices.Unity;
+using Unity;
 
-namespace PrismExtensions.MVVM
+namespace PrismNavigationFramework.MVVM
 {
     /// <summary>
     /// Creates a view from the container and, when a view model for it is registered, wires the two

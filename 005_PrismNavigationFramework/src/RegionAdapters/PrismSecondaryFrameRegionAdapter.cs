@@ -1,13 +1,12 @@
 using System;
 using System.Windows.Controls;
-using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Composite.Regions;
-using PrismExtensions.Navigation.Controls;
-using PrismExtensions.RegionBehaviors;
-using Microsoft.Practices.Unity;
+using PrismNavigationFramework.Navigation.Controls;
+using PrismNavigationFramework.RegionBehaviors;
+using Unity;
 
-namespace PrismExtensions.RegionAdapters
+namespace PrismNavigationFramework.RegionAdapters
 {
 	/// <summary>
 	/// Links a secondary frame control to a region and a behavior that hosts that region's views.

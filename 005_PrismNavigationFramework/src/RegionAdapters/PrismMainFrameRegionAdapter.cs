@@ -1,11 +1,11 @@
 using System;
 using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Composite.Regions;
-using Microsoft.Practices.Unity;
-using PrismExtensions.RegionBehaviors;
-using PrismExtensions.Navigation.Controls;
+using Unity;
+using PrismNavigationFramework.RegionBehaviors;
+using PrismNavigationFramework.Navigation.Controls;
 
-namespace PrismExtensions.RegionAdapters
+namespace PrismNavigationFramework.RegionAdapters
 {
     /// <summary>
     /// Adapts the main frame into a single-active region and makes sure its frame behavior is

@@ -2,13 +2,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Practices.Composite.Modularity;
 
-namespace PrismExtensions.Infrastructure
+namespace PrismNavigationFramework.Infrastructure
 {
     /// <summary>
     /// Maps url-friendly module names to catalog module names and caches each mapping the first
     /// time it is resolved.
     /// </summary>
-    public class ModuleNamesRegistrationService : IModuleNamesRegistrationService
+    public partial class ModuleNamesRegistrationService : IModuleNamesRegistrationService
     {
         private readonly IModuleCatalog _moduleCatalog;
         private readonly Dictionary<string, string> _registeredModuleNames = new Dictionary<string, string>();

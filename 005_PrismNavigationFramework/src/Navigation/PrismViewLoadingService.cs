@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Microsoft.Practices.Composite.Regions;
-using PrismExtensions.MVVM;
-using PrismExtensions.Infrastructure;
+using PrismNavigationFramework.MVVM;
+using PrismNavigationFramework.Infrastructure;
 
-namespace PrismExtensions.Navigation
+namespace PrismNavigationFramework.Navigation
 {
     /// <summary>
     /// Turns address fragments into views shown in regions. When a view's module is not downloaded

@@ -3,11 +3,10 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using Microsoft.Practices.Composite.Presentation.Regions;
-using Microsoft.Practices.Composite;
-using PrismExtensions.Navigation;
-using PrismExtensions.Navigation.Controls;
+using PrismNavigationFramework.Navigation;
+using PrismNavigationFramework.Navigation.Controls;
 
-namespace PrismExtensions.RegionBehaviors
+namespace PrismNavigationFramework.RegionBehaviors
 {
     /// <summary>
     /// Shows the last active view of the region in the host frame and publishes the region name as
