@@ -16,9 +16,11 @@ namespace PrismNavigation.Tests
     /// </summary>
     public class TestFramework : PrismNavigationFrameworkUnityBootstrapper
     {
+        public static PluginHost Host { get; private set; }
+
         public static IUnityContainer Start()
         {
-            new PluginHost();
+            Host = new PluginHost();
             var bootstrapper = new TestFramework();
             bootstrapper.Run();
             return bootstrapper.Container;

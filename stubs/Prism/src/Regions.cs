@@ -223,18 +223,19 @@ namespace Microsoft.Practices.Composite.Presentation.Regions
     }
 
     /// <summary>
-    /// At most one view is active: activating one deactivates the other.
+    /// One view is active: the view activated joins the active views, then the one before it
+    /// leaves, so the last active view is always the new one.
     /// </summary>
     public class SingleActiveRegion : Region
     {
         public override void Activate(object view)
         {
-            foreach (var activeView in ActiveViews.Where(p => p != view).ToList())
-            {
-                Deactivate(activeView);
-            }
-
+            var previousViews = ActiveViews.Where(p => p != view).ToList();
             base.Activate(view);
+            foreach (var previousView in previousViews)
+            {
+                Deactivate(previousView);
+            }
         }
     }
 

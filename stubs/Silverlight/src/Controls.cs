@@ -147,7 +147,13 @@ namespace System.Windows.Controls
             get { return _content; }
             set
             {
+                // As for a dependency property, setting the value it holds changes nothing.
                 var oldContent = _content;
+                if (Equals(oldContent, value))
+                {
+                    return;
+                }
+
                 _content = value;
                 if (TemplateRoot == null)
                 {
