@@ -21,17 +21,25 @@ namespace System.Windows
         private const string XamlNamespace = "http://schemas.microsoft.com/winfx/2006/xaml";
         private static readonly string[] PresentationClrNamespaces = { "System.Windows", "System.Windows.Controls", "System.Windows.Shapes" };
         private static readonly Dictionary<Assembly, ResourceDictionary> GenericDictionaries = new Dictionary<Assembly, ResourceDictionary>();
+        private static readonly Dictionary<Type, XElement> ComponentMarkup = new Dictionary<Type, XElement>();
 
         /// <summary>
-        /// Loads the embedded .xaml whose x:Class names the component's type into the component.
+        /// Loads the embedded .xaml whose x:Class names the component's type into the component;
+        /// each type's markup is read once.
         /// </summary>
         public static void LoadComponent(object component)
         {
             var type = component.GetType();
-            var root = Documents(type.Assembly).FirstOrDefault(p => (string) p.Attribute(XName.Get("Class", XamlNamespace)) == type.FullName);
-            if (root == null)
+            XElement root;
+            if (!ComponentMarkup.TryGetValue(type, out root))
             {
-                throw new InvalidOperationException("No XAML with x:Class " + type.FullName + " in " + type.Assembly.GetName().Name);
+                root = Documents(type.Assembly).FirstOrDefault(p => (string) p.Attribute(XName.Get("Class", XamlNamespace)) == type.FullName);
+                if (root == null)
+                {
+                    throw new InvalidOperationException("No XAML with x:Class " + type.FullName + " in " + type.Assembly.GetName().Name);
+                }
+
+                ComponentMarkup[type] = root;
             }
 
             Load(root, component);
@@ -83,7 +91,10 @@ namespace System.Windows
 
             if (type == typeof(Type))
             {
-                return ResolveType(XName.Get(text.Contains(":") ? text.Split(':')[1] : text, text.Contains(":") ? context.GetNamespaceOfPrefix(text.Split(':')[0]).NamespaceName : context.GetDefaultNamespace().NamespaceName));
+                // "prefix:Name" names the prefix's namespace, a bare "Name" the default one.
+                var parts = text.Split(':');
+                var ns = parts.Length > 1 ? context.GetNamespaceOfPrefix(parts[0]) : context.GetDefaultNamespace();
+                return ResolveType(XName.Get(parts[parts.Length - 1], ns.NamespaceName));
             }
 
             if (type == typeof(Uri))
