@@ -8,6 +8,7 @@ using HomeModule.About;
 using HomeModule.Index;
 using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Composite.Regions;
+using PrismNavigationFramework.MVVM;
 using PrismNavigationFramework.Navigation;
 using PrismNavigationFramework.Navigation.Controls;
 using SilverlightStandIn;
@@ -81,12 +82,26 @@ namespace PrismNavigation.Tests
             regions.Add(new SingleActiveRegion { Name = "MainRegion" });
             regions.Add(new AllActiveRegion { Name = "WidgetsRegion" });
             var application = new Application();
+            var page = new ContentControl();
+            application.RootVisual = page;
 
-            application.RootVisual = new PrismNavigationFramework.Navigation.PrismNavigation { DefaultApplicationUrl = "/Home/About" };
+            page.Content = new PrismNavigationFramework.Navigation.PrismNavigation { DefaultApplicationUrl = "/Home/About" };
             TestFramework.Host.Run();
 
             Assert.Equal("/Home/About", application.Host.NavigationState);
             Assert.IsType<AboutView>(regions["MainRegion"].ActiveViews.Single());
+
+            // The page drops its control and makes a new one; the address the loading service
+            // then sets is not loaded a second time.
+            page.Content = null;
+            TestFramework.Host.Run();
+            page.Content = new PrismNavigationFramework.Navigation.PrismNavigation();
+            TestFramework.Host.Run();
+            container.Resolve<IPrismViewLoadingService>().LoadViewToRegion<IndexView>(new ViewInitializationData { RegionName = "MainRegion", Parameters = { { "b", "2" } } });
+            TestFramework.Host.Run();
+
+            Assert.Equal("/Home/Index/b/2", application.Host.NavigationState);
+            Assert.Single(regions["MainRegion"].Views.OfType<IndexView>());
         }
 
         private class RecordingContext : SynchronizationContext

@@ -52,6 +52,8 @@ namespace PrismNavigation.Tests
 
             Assert.Equal("loadedVia/viewType/b/2", service.SerializeKeysAndValues(new Dictionary<string, string> { { "loadedVia", "viewType" }, { "b", "2" } }));
             Assert.Equal("", service.SerializeKeysAndValues(new Dictionary<string, string>()));
+            var values = new Dictionary<string, string> { { "path", "a/b" }, { "sum", "1+1=2 %" } };
+            Assert.Equal(values, service.ExtractKeysAndValues(service.SerializeKeysAndValues(values)));
             Assert.Equal(new Dictionary<string, string> { { "a", "1" }, { "b", "2" } }, service.Parse("a=1;b=2;"));
         }
     }
@@ -178,8 +180,22 @@ namespace PrismNavigation.Tests
 
             var error = Assert.Throws<Exception>(() => service.LoadModule("Nope"));
 
+            Assert.Equal(ModuleDownloadStatus.DownloadCompleted, Assert.Single(reported).ModuleDownloadStatus);
+            Assert.Same(error, reported[0].Error);
+        }
+
+        [Fact]
+        public void StartAndCompletionOfALoadCarryTheSameNames()
+        {
+            var service = TestFramework.Start().Resolve<IPrismModuleLoadingService>();
+            var reported = new List<ModuleDownloadStateChangedEventArgs>();
+            service.ModuleDownloadStateChanged += (s, e) => reported.Add(e);
+
+            service.LoadModule("Facebook");
+            TestFramework.Host.Run();
+
             Assert.Equal(new[] { ModuleDownloadStatus.StartingDownload, ModuleDownloadStatus.DownloadCompleted }, reported.Select(p => p.ModuleDownloadStatus));
-            Assert.Same(error, reported[1].Error);
+            Assert.All(reported, p => Assert.Equal(new[] { "FacebookModule.InitModule", "Facebook" }, new[] { p.ModuleName, p.ModuleUrlFriendlyName }));
         }
 
         [Fact]

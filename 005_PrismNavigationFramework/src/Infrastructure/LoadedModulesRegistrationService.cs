@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Microsoft.Practices.Composite.Modularity;
 
@@ -22,7 +23,15 @@ namespace PrismNavigationFramework.Infrastructure
         public bool ModuleIsLoaded(string moduleName)
         {
             // First, we need to get the real module name (not the user-friendly module name, which the method receives as a parameter)
-            var realModuleName = _moduleNamesRegistrationService.GetRealModuleName(moduleName);
+            string realModuleName = null;
+            try
+            {
+                realModuleName = _moduleNamesRegistrationService.GetRealModuleName(moduleName);
+            }
+            catch (Exception)
+            {
+                // GetRealModuleName throws for a name it cannot identify, which the fallback below takes.
+            }
 
             // If we couldn't find the real module name in the list of all module names and their real names, then let's just assume
             // the real name is the same as what the user sent us.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using Microsoft.Practices.Composite.Modularity;
 
@@ -13,6 +14,10 @@ namespace PrismNavigationFramework.Infrastructure
         private readonly IModuleManager _moduleManager;
         private readonly ILoadedModulesRegistrationService _loadedModulesRegistrationService;
         private readonly IModuleNamesRegistrationService _moduleNameTranslationService;
+        /// <summary>
+        /// The url friendly name each real module name was asked for by, for the completion event.
+        /// </summary>
+        private readonly Dictionary<string, string> _moduleUrlFriendlyNames = new Dictionary<string, string>();
 
         public PrismModuleLoadingService(IModuleManager moduleManager, 
             ILoadedModulesRegistrationService loadedModulesRegistrationService, 
@@ -51,7 +56,7 @@ namespace PrismNavigationFramework.Infrastructure
 
             if (source != null)
             {
-                source(this, new ModuleDownloadStateChangedEventArgs { ModuleName = moduleName, ModuleDownloadStatus = status, Error = error });
+                source(this, new ModuleDownloadStateChangedEventArgs { ModuleName = moduleName, ModuleUrlFriendlyName = _moduleUrlFriendlyNames.ContainsKey(moduleName) ? _moduleUrlFriendlyNames[moduleName] : null, ModuleDownloadStatus = status, Error = error });
             }
         }
 
@@ -61,17 +66,17 @@ namespace PrismNavigationFramework.Infrastructure
         }
 
         /// <summary>
-        /// Raises StartingDownload synchronously, then queues the actual load so the caller returns
-        /// before the download starts.
+        /// Raises StartingDownload synchronously under the real module name, then queues the actual
+        /// load so the caller returns before the download starts.
         /// </summary>
         public void LoadModule(string moduleUrlFriendlyName)
         {
             try
             {
-                OnModuleDownloadStateChanged(moduleUrlFriendlyName, ModuleDownloadStatus.StartingDownload);
-
                 // First, we need to get the real module name (not the user-friendly module name, which the method receives as a parameter)
                 var realModuleName = _moduleNameTranslationService.GetRealModuleName(moduleUrlFriendlyName);
+                _moduleUrlFriendlyNames[realModuleName] = moduleUrlFriendlyName;
+                OnModuleDownloadStateChanged(realModuleName, ModuleDownloadStatus.StartingDownload);
 
                 // Loading the module through the UI thread's dispatcher so the interaction with the application is not blocked.
                 try
@@ -82,7 +87,7 @@ namespace PrismNavigationFramework.Infrastructure
                 }
                 catch (Exception ex)
                 {
-                    Deployment.Current.Dispatcher.BeginInvoke(() => OnModuleDownloadStateChanged(moduleUrlFriendlyName, ModuleDownloadStatus.DownloadCompleted, ex));
+                    Deployment.Current.Dispatcher.BeginInvoke(() => OnModuleDownloadStateChanged(realModuleName, ModuleDownloadStatus.DownloadCompleted, ex));
                 }
             }
             catch (Exception ex)

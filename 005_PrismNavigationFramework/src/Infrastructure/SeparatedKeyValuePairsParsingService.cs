@@ -27,14 +27,15 @@ namespace PrismNavigationFramework.Infrastructure
         public int NumberOfItemsToSkip { get; set; }
 
         /// <summary>
-        /// "a"→"1", "b"→"2" gives "a/1/b/2/"; the final trim then leaves "a/1/b/2".
+        /// "a"→"1", "b"→"2" gives "a/1/b/2/"; the final trim then leaves "a/1/b/2". Values are
+        /// url-encoded, as ExtractKeysAndValues decodes them.
         /// </summary>
         public string SerializeKeysAndValues(IDictionary<string, string> keysAndValues)
         {
             var resultString = new StringBuilder();
             foreach (KeyValuePair<string, string> keyValuePair in keysAndValues)
             {
-                resultString.AppendFormat("{0}{1}{2}{3}", keyValuePair.Key, Separator, keyValuePair.Value, Separator);
+                resultString.AppendFormat("{0}{1}{2}{3}", keyValuePair.Key, Separator, HttpUtility.UrlEncode(keyValuePair.Value), Separator);
             }
 
             // Trimming drops one character only, which matches a separator just one character

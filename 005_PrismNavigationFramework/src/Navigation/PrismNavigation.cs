@@ -14,10 +14,12 @@ namespace PrismNavigationFramework.Navigation
     public class PrismNavigation : ItemsControl, INotifyPropertyChanged
     {
         /// <summary>
-        /// Counted even in the designer and never decremented, so a second instance throws even
-        /// after the first is gone.
+        /// Counted even in the designer; an instance that leaves the visual tree is no longer
+        /// counted until it is loaded again, so only a second live instance throws.
         /// </summary>
         private static int _instances;
+
+        private bool _unloaded;
 
         static bool IsDesignTime
         {
@@ -74,6 +76,7 @@ namespace PrismNavigationFramework.Navigation
             }
 
             Loaded += PrismNavigationLoaded;
+            Unloaded += PrismNavigationUnloaded;
         }
 
         public string DefaultApplicationUrl { get; set; }
@@ -84,6 +87,12 @@ namespace PrismNavigationFramework.Navigation
         /// </summary>
         private void PrismNavigationLoaded(object sender, RoutedEventArgs e)
         {
+            if (_unloaded)
+            {
+                _unloaded = false;
+                _instances++;
+            }
+
             Application.Current.Host.NavigationStateChanged += HostNavigationStateChanged;
 
             if (string.IsNullOrEmpty(Application.Current.Host.NavigationState))
@@ -110,6 +119,17 @@ namespace PrismNavigationFramework.Navigation
                     NavigationStateChanged(Application.Current.Host.NavigationState);    
                 }
             }
+        }
+
+        /// <summary>
+        /// Leaving the visual tree releases this instance's count and its fragment subscription;
+        /// loading again takes both back.
+        /// </summary>
+        private void PrismNavigationUnloaded(object sender, RoutedEventArgs e)
+        {
+            _unloaded = true;
+            _instances--;
+            Application.Current.Host.NavigationStateChanged -= HostNavigationStateChanged;
         }
 
         public string MainRegionName
@@ -143,11 +163,14 @@ namespace PrismNavigationFramework.Navigation
 
         /// <summary>
         /// Every fragment change, including back and forward in the browser, loads into the main
-        /// region.
+        /// region, unless it is what the main region already shows.
         /// </summary>
         void HostNavigationStateChanged(object sender, NavigationStateChangedEventArgs e)
         {
-            LoadUrlToRegion(e.NewNavigationState, MainRegionName);
+            if (_prismViewLoadingService.UrlNeedsToBeLoadedToMainRegion(e.NewNavigationState))
+            {
+                LoadUrlToRegion(e.NewNavigationState, MainRegionName);
+            }
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -31,11 +31,11 @@ namespace PrismNavigationFramework.RegionAdapters
 
             // Checking the key keeps a second Adapt call on the same region from adding the
             // behavior twice.
-            if (!region.Behaviors.ContainsKey("PrismNavigationMainFrameRegionBehavior"))
+            if (!region.Behaviors.ContainsKey(PrismNavigationSecondaryFrameRegionBehavior.BehaviorKey))
             {
                 var behavior = _unityContainer.Resolve<PrismNavigationSecondaryFrameRegionBehavior>();
                 behavior.HostFrame = regionTarget;
-            	region.Behaviors.Add("PrismNavigationMainFrameRegionBehavior", behavior);
+            	region.Behaviors.Add(PrismNavigationSecondaryFrameRegionBehavior.BehaviorKey, behavior);
             }
 		}
 

@@ -277,6 +277,11 @@ namespace System.Windows.Browser
         {
             return System.Net.WebUtility.UrlDecode(s);
         }
+
+        public static string UrlEncode(string s)
+        {
+            return System.Net.WebUtility.UrlEncode(s);
+        }
     }
 }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Silverlight 4 runtime (the host program): elements, their tree, inherited
-// DataContext, Loaded raised through the dispatcher when an element joins the tree under
-// Application.RootVisual, resources and styles. Nothing is drawn.
+// DataContext, Loaded and Unloaded raised through the dispatcher when an element joins or leaves
+// the tree under Application.RootVisual, resources and styles. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -85,6 +85,8 @@ namespace System.Windows
 
         public event RoutedEventHandler Loaded;
 
+        public event RoutedEventHandler Unloaded;
+
         public object FindName(string name)
         {
             return FindInTree(this, name);
@@ -142,7 +144,7 @@ namespace System.Windows
                 control.ApplyDefaultStyleAndTemplate();
             }
 
-            Deployment.Current.Dispatcher.BeginInvoke(element.RaiseLoaded);
+            Deployment.Current.Dispatcher.BeginInvoke(() => Raise(element, element.Loaded));
             foreach (var child in element.ElementChildren.ToList())
             {
                 JoinTree(child);
@@ -151,7 +153,13 @@ namespace System.Windows
 
         private static void LeaveTree(FrameworkElement element)
         {
+            if (!element.IsInLiveTree)
+            {
+                return;
+            }
+
             element.IsInLiveTree = false;
+            Deployment.Current.Dispatcher.BeginInvoke(() => Raise(element, element.Unloaded));
             foreach (var child in element.ElementChildren)
             {
                 LeaveTree(child);
@@ -171,12 +179,11 @@ namespace System.Windows
             }
         }
 
-        private void RaiseLoaded()
+        private static void Raise(FrameworkElement element, RoutedEventHandler handler)
         {
-            var handler = Loaded;
             if (handler != null)
             {
-                handler(this, new RoutedEventArgs());
+                handler(element, new RoutedEventArgs());
             }
         }
 

@@ -23,8 +23,9 @@ namespace PrismNavigationFramework.Navigation.Controls
 
         private static void PrismNavigationFrame_Loaded(object sender, RoutedEventArgs e)
         {
-            // This is a static handler added on every Loaded. A frame loaded more than once
-            // subscribes again each time.
+            // This is a static handler: it is taken off before it is added, so a frame loaded
+            // more than once stays subscribed once.
+            Application.Current.Host.NavigationStateChanged -= OnNavigationStateChanged;
             Application.Current.Host.NavigationStateChanged += OnNavigationStateChanged;
             if(string.IsNullOrEmpty(Application.Current.Host.NavigationState))
             {
