@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Microsoft.Practices.Composite.Modularity;
 
@@ -21,7 +22,15 @@ namespace PrismExtensions.Infrastructure
         /// </summary>
         public bool ModuleIsLoaded(string moduleName)
         {
-            var realModuleName = _moduleNamesRegistrationService.GetRealModuleName(moduleName);
+            string realModuleName = null;
+            try
+            {
+                realModuleName = _moduleNamesRegistrationService.GetRealModuleName(moduleName);
+            }
+            catch (Exception)
+            {
+                // GetRealModuleName throws for a name it cannot identify, which the fallback below takes.
+            }
             if (string.IsNullOrEmpty(realModuleName))
             {
                 realModuleName = moduleName;

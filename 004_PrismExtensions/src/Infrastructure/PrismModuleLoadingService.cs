@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using Microsoft.Practices.Composite.Modularity;
 
@@ -12,6 +13,7 @@ namespace PrismExtensions.Infrastructure
 		private readonly IModuleManager _moduleManager;
 		private readonly ILoadedModulesRegistrationService _loadedModulesRegistrationService;
 		private readonly IModuleNamesRegistrationService _moduleNameTranslationService;
+		private readonly Dictionary<string, string> _moduleUrlFriendlyNames = new Dictionary<string, string>();
 
 		public PrismModuleLoadingService(IModuleManager moduleManager, ILoadedModulesRegistrationService loadedModulesRegistrationService, IModuleNamesRegistrationService moduleNameTranslationService)
 		{
@@ -29,8 +31,8 @@ namespace PrismExtensions.Infrastructure
 		{
 			Deployment.Current.Dispatcher.BeginInvoke(() =>
 			{
-				// This event carries the module's real name in ModuleName and leaves
-				// ModuleUrlFriendlyName unset.
+				// This event carries the module's real name in ModuleName and, for a module loaded
+				// through LoadModule, the name it was asked for by in ModuleUrlFriendlyName.
 				OnModuleDownloadStateChanged(e.ModuleInfo.ModuleName, ModuleDownloadStatus.DownloadCompleted, e.Error);
 			});
 		}
@@ -50,7 +52,7 @@ namespace PrismExtensions.Infrastructure
 			var handler = ModuleDownloadStateChanged;
 			if (handler != null)
 			{
-				handler(this, new ModuleDownloadStateChangedEventArgs { ModuleName = moduleName, ModuleDownloadStatus = status, Error = error});
+				handler(this, new ModuleDownloadStateChangedEventArgs { ModuleName = moduleName, ModuleUrlFriendlyName = _moduleUrlFriendlyNames.ContainsKey(moduleName) ? _moduleUrlFriendlyNames[moduleName] : null, ModuleDownloadStatus = status, Error = error});
 			}            
 		}
 		
@@ -65,11 +67,12 @@ namespace PrismExtensions.Infrastructure
 			{
 				Action moduleManagerLoadModuleCall = null;
 
-				// StartingDownload goes out synchronously, before the name lookup that can throw.
-				OnModuleDownloadStateChanged(moduleUrlFriendlyName, ModuleDownloadStatus.StartingDownload);
 				// This throws for an unregistered friendly name, and the outer catch reports that
 				// and rethrows.
 				var realModuleName = _moduleNameTranslationService.GetRealModuleName(moduleUrlFriendlyName);
+				_moduleUrlFriendlyNames[realModuleName] = moduleUrlFriendlyName;
+				// StartingDownload goes out synchronously, under the real name the completion carries.
+				OnModuleDownloadStateChanged(realModuleName, ModuleDownloadStatus.StartingDownload);
 
 				try
 				{
@@ -82,7 +85,7 @@ namespace PrismExtensions.Infrastructure
 				}
 				catch (Exception error)
 				{
-					Deployment.Current.Dispatcher.BeginInvoke(() => OnModuleDownloadStateChanged(moduleUrlFriendlyName, ModuleDownloadStatus.DownloadCompleted, error));
+					Deployment.Current.Dispatcher.BeginInvoke(() => OnModuleDownloadStateChanged(realModuleName, ModuleDownloadStatus.DownloadCompleted, error));
 				}
 			}
 			catch (Exception e)

@@ -28,7 +28,7 @@ namespace PrismExtensions.Infrastructure
 
 			foreach (var pair in keysAndValues)
 			{
-				builder.AppendFormat("{0}{1}{2}{3}", pair.Key, Separator, pair.Value, Separator);
+				builder.AppendFormat("{0}{1}{2}{3}", pair.Key, Separator, HttpUtility.UrlEncode(pair.Value), Separator);
 			}
 
 			// Drops the trailing separator, e.g. {id:5, page:2} gives "id/5/page/2". Only one

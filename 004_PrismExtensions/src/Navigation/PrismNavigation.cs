@@ -10,9 +10,11 @@ namespace PrismExtensions.Navigation
 	public class PrismNavigation : ItemsControl, INotifyPropertyChanged
 	{
 		/// <summary>
-		/// Counts constructions across the whole app domain and is never decremented.
+		/// Counts constructions across the whole app domain; an instance that leaves the visual tree
+		/// is no longer counted until it is loaded again.
 		/// </summary>
 		private static int _instances = 0;
+		private bool _unloaded;
 		static bool IsDesignTime
 		{
 			get { return DesignerProperties.IsInDesignTool; }
@@ -41,7 +43,7 @@ namespace PrismExtensions.Navigation
 			_instances++;
 			if(_instances > 1)
 			{
-				// A second instance throws even if the first one is gone.
+				// A second live instance throws.
 				throw new Exception("You should not have more than one PrismNavigation instance in your application.");
 			}
 
@@ -53,6 +55,7 @@ namespace PrismExtensions.Navigation
 			{
 				// The host is only touched once the control is loaded, and never in the designer.
 				Loaded += PrismNavigationLoaded;
+				Unloaded += PrismNavigationUnloaded;
 			}
 		}
 
@@ -60,6 +63,11 @@ namespace PrismExtensions.Navigation
 
 		void PrismNavigationLoaded(object sender, RoutedEventArgs e)
 		{
+			if (_unloaded)
+			{
+				_unloaded = false;
+				_instances++;
+			}
 			Application.Current.Host.NavigationStateChanged += HostNavigationStateChanged;
 
 			// client application: navigate to default page
@@ -85,6 +93,15 @@ namespace PrismExtensions.Navigation
 				// unless it is already what the main region shows.
 				NavigationStateChanged(Application.Current.Host.NavigationState);
 			}
+		}
+
+		// Leaving the visual tree releases the count and the fragment subscription; Loaded takes
+		// both back.
+		void PrismNavigationUnloaded(object sender, RoutedEventArgs e)
+		{
+			_unloaded = true;
+			_instances--;
+			Application.Current.Host.NavigationStateChanged -= HostNavigationStateChanged;
 		}
 
 		public string MainRegionName
@@ -115,7 +132,11 @@ namespace PrismExtensions.Navigation
 
 		void HostNavigationStateChanged(object sender, NavigationStateChangedEventArgs e)
 		{
-			LoadUrlToRegion(e.NewNavigationState, MainRegionName);
+			// An address the loading service set for the view it shows is not loaded again.
+			if (_prismViewLoadingService.UrlNeedsToBeLoadedToMainRegion(e.NewNavigationState))
+			{
+				LoadUrlToRegion(e.NewNavigationState, MainRegionName);
+			}
 		}
 
 		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;

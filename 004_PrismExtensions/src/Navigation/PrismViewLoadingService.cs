@@ -33,14 +33,17 @@ namespace PrismExtensions.Navigation
         public void LoadUrlToRegion(string newUrl, string regionName)
         {
             var moduleAndViewInformation = _viewNavigationContextInformationParsingService.ParsePath(newUrl);
-            // Every URL ever requested is kept, and handlers always read the last one, so only the
+            // Only the latest URL and its region are kept, and handlers read them, so only the
             // most recent navigation is shown after a download.
+            streams.Clear();
             streams.Add(newUrl);
+            _latestRegionName = regionName;
 
 			if (_prismModuleLoadingService.ModuleNeedsToBeLoaded(moduleAndViewInformation.ModuleName))
 			{
-				// A fresh subscription is added for each download. It is removed when any
-				// DownloadCompleted arrives, matching or not.
+				// One subscription serves every download. It is removed when the download of the
+				// latest request's module completes.
+				_prismModuleLoadingService.ModuleDownloadStateChanged -= ModuleDownloadStateChanged;
 				_prismModuleLoadingService.ModuleDownloadStateChanged += ModuleDownloadStateChanged;
 				_prismModuleLoadingService.LoadModule(moduleAndViewInformation.ModuleName);
 			}
@@ -61,27 +64,23 @@ namespace PrismExtensions.Navigation
 			{
 				if(e.ModuleDownloadStatus == ModuleDownloadStatus.DownloadCompleted)
 				{
+					_prismModuleLoadingService.ModuleDownloadStateChanged -= ModuleDownloadStateChanged;
 					if(e.ThereWereErrors)
 					{
-						// This throws on the dispatcher thread that raised the event, so the
-						// subscription is not removed on this path.
+						// This throws on the dispatcher thread that raised the event.
 						throw new Exception("Errors occurred downloading module " + e.ModuleName, e.Error);
 					}
 
 					_loadedModulesRegistrationService.RegisterModuleLoaded(e.ModuleName);
-					// ParsePath never sets RegionName, so the region passed here comes from the
-					// parsed data, not from the regionName given to LoadUrlToRegion.
-					ViewItemWhenMoreInformationIsAvailable(moduleAndViewInformation.ViewName, moduleAndViewInformation.RegionName, streams[streams.Count - 1]);
+					// ParsePath never sets RegionName, so the region is the regionName given to
+					// LoadUrlToRegion with the latest URL.
+					ViewItemWhenMoreInformationIsAvailable(moduleAndViewInformation.ViewName, _latestRegionName, streams[streams.Count - 1]);
 				}
-			}
-
-			if(e.ModuleDownloadStatus == ModuleDownloadStatus.DownloadCompleted)
-			{
-				_prismModuleLoadingService.ModuleDownloadStateChanged -= ModuleDownloadStateChanged;
 			}
 		}
 
 		IList<string> streams = new List<string>();
+		string _latestRegionName;
 
         /// <summary>
         /// The second parameter is used as the region name.
@@ -90,8 +89,7 @@ namespace PrismExtensions.Navigation
         {
             var viewItem = _viewRegistrationService.CreateViewItem(viewName);
 
-            // The view is only added when no region name is given, when the region does not exist,
-            // or when the region is Main or Aux.
+            // The view is only added when the region exists and is Main or Aux.
             if (regionIsViewAware(moduleName, viewItem))
             {
                 var wrappedViewItem = PrismViewItem.Wrap(viewItem);
@@ -114,15 +112,15 @@ namespace PrismExtensions.Navigation
 
         bool IsRegionViewAware(IRegion region)
         {
-            // Both Main and Aux must exist in the region manager, or the indexer throws.
-            return (region == _regionManager.Regions["Main"] || // These are the only built-in modules we support
-                    region == _regionManager.Regions["Aux"]); // These are the only built-in modules we support
+            // Matched by name, so neither Main nor Aux has to exist in the region manager.
+            return (region.Name == "Main" || // These are the only built-in modules we support
+                    region.Name == "Aux"); // These are the only built-in modules we support
         }
 
 
         bool regionIsViewAware(string moduleName, object viewItem)
         {
-            return string.IsNullOrEmpty(moduleName) || !_regionManager.Regions.ContainsRegionWithName(moduleName) || IsRegionViewAware(_regionManager.Regions[moduleName]);
+            return !string.IsNullOrEmpty(moduleName) && _regionManager.Regions.ContainsRegionWithName(moduleName) && IsRegionViewAware(_regionManager.Regions[moduleName]);
         }
 
         public string CurrentMainRegionUrl

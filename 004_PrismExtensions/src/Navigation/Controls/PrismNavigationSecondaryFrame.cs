@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Controls;
 using System.ComponentModel;
 using System.Windows;
@@ -8,8 +9,10 @@ namespace PrismExtensions.Navigation.Controls
 {
 	/// <summary>
 	/// An invisible, zero-sized placeholder that a region adapter uses to host secondary views.
+	/// Items are filled by the region behavior; Navigate loads a URL into the region named like
+	/// this frame.
 	/// </summary>
-	public class PrismNavigationSecondaryFrame : System.Windows.Controls.ContentControl, INotifyPropertyChanged
+	public class PrismNavigationSecondaryFrame : ItemsControl, INavigate, INotifyPropertyChanged
 	{
 		public PrismNavigationSecondaryFrame()
         {
@@ -17,6 +20,29 @@ namespace PrismExtensions.Navigation.Controls
         	Width = 0;
 			Height = 0;
         }
+
+		private static bool IsDesignTime {
+			get { return DesignerProperties.IsInDesignTool; }
+		}
+
+		/// <summary>
+		/// Looked up on every access; in the designer it is null, so no service locator is touched
+		/// there.
+		/// </summary>
+		private static IPrismViewLoadingService _prismViewLoadingService {
+			get {
+				if (IsDesignTime)
+					return null;
+				return ServiceLocator.Current.GetInstance<IPrismViewLoadingService>();
+			}
+		}
+
+		public bool Navigate(Uri source)
+		{
+			// Name is the target region, set from the region name when the behavior attaches.
+			_prismViewLoadingService.LoadUrlToRegion(source.OriginalString, Name);	
+			return true;
+		}
 
         #region INotifyPropertyChanged Members
 
