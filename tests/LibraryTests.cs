@@ -70,7 +70,7 @@ namespace PrismNavigation.Tests
             var viewOnly = service.ParsePath("/About");
             Assert.Equal(new[] { "Home", "About" }, new[] { viewOnly.ModuleName, viewOnly.ViewName });
             var empty = service.ParsePath("");
-            Assert.False(empty.ViewIsinModule || empty.ViewNameIsNotEmpty);
+            Assert.False(empty.ViewIsInModule || empty.ViewNameIsNotEmpty);
         }
     }
 

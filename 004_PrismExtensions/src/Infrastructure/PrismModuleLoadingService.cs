@@ -12,13 +12,13 @@ namespace PrismExtensions.Infrastructure
 	{
 		private readonly IModuleManager _moduleManager;
 		private readonly ILoadedModulesRegistrationService _loadedModulesRegistrationService;
-		private readonly IModuleNamesRegistrationService _moduleNameTranslationService;
+		private readonly IModuleNamesRegistrationService _moduleNamesRegistrationService;
 		private readonly Dictionary<string, string> _moduleUrlFriendlyNames = new Dictionary<string, string>();
 
-		public PrismModuleLoadingService(IModuleManager moduleManager, ILoadedModulesRegistrationService loadedModulesRegistrationService, IModuleNamesRegistrationService moduleNameTranslationService)
+		public PrismModuleLoadingService(IModuleManager moduleManager, ILoadedModulesRegistrationService loadedModulesRegistrationService, IModuleNamesRegistrationService moduleNamesRegistrationService)
 		{
 			_loadedModulesRegistrationService = loadedModulesRegistrationService;
-			_moduleNameTranslationService = moduleNameTranslationService;
+			_moduleNamesRegistrationService = moduleNamesRegistrationService;
 			_moduleManager = moduleManager;
 			_moduleManager.LoadModuleCompleted += ModuleManagerLoadModuleCompleted;
 		}
@@ -65,11 +65,9 @@ namespace PrismExtensions.Infrastructure
 		{
 			try
 			{
-				Action moduleManagerLoadModuleCall = null;
-
 				// This throws for an unregistered friendly name, and the outer catch reports that
 				// and rethrows.
-				var realModuleName = _moduleNameTranslationService.GetRealModuleName(moduleUrlFriendlyName);
+				var realModuleName = _moduleNamesRegistrationService.GetRealModuleName(moduleUrlFriendlyName);
 				_moduleUrlFriendlyNames[realModuleName] = moduleUrlFriendlyName;
 				// StartingDownload goes out synchronously, under the real name the completion carries.
 				OnModuleDownloadStateChanged(realModuleName, ModuleDownloadStatus.StartingDownload);
@@ -78,10 +76,10 @@ namespace PrismExtensions.Infrastructure
 				{
 					// LoadModule is queued on the dispatcher, so the download starts after the
 					// caller returns.
-					Deployment.Current.Dispatcher.BeginInvoke(moduleManagerLoadModuleCall ?? (moduleManagerLoadModuleCall = () =>
+					Deployment.Current.Dispatcher.BeginInvoke(() =>
 					{
 						_moduleManager.LoadModule(realModuleName);
-					}));
+					});
 				}
 				catch (Exception error)
 				{

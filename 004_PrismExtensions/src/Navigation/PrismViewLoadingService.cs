@@ -35,8 +35,8 @@ namespace PrismExtensions.Navigation
             var moduleAndViewInformation = _viewNavigationContextInformationParsingService.ParsePath(newUrl);
             // Only the latest URL and its region are kept, and handlers read them, so only the
             // most recent navigation is shown after a download.
-            streams.Clear();
-            streams.Add(newUrl);
+            _requestedUrls.Clear();
+            _requestedUrls.Add(newUrl);
             _latestRegionName = regionName;
 
 			if (_prismModuleLoadingService.ModuleNeedsToBeLoaded(moduleAndViewInformation.ModuleName))
@@ -57,7 +57,7 @@ namespace PrismExtensions.Navigation
 		{
 			// The URL is parsed again from the latest request, not from the one that started this
 			// download.
-			var moduleAndViewInformation = _viewNavigationContextInformationParsingService.ParsePath(streams[streams.Count - 1]);
+			var moduleAndViewInformation = _viewNavigationContextInformationParsingService.ParsePath(_requestedUrls[_requestedUrls.Count - 1]);
 
 			// The URL-friendly name is compared with the module name from the path.
 			if (e.ModuleUrlFriendlyName == moduleAndViewInformation.ModuleName)
@@ -74,38 +74,37 @@ namespace PrismExtensions.Navigation
 					_loadedModulesRegistrationService.RegisterModuleLoaded(e.ModuleName);
 					// ParsePath never sets RegionName, so the region is the regionName given to
 					// LoadUrlToRegion with the latest URL.
-					ViewItemWhenMoreInformationIsAvailable(moduleAndViewInformation.ViewName, _latestRegionName, streams[streams.Count - 1]);
+					ViewItemWhenMoreInformationIsAvailable(moduleAndViewInformation.ViewName, _latestRegionName, _requestedUrls[_requestedUrls.Count - 1]);
 				}
 			}
 		}
 
-		IList<string> streams = new List<string>();
+		IList<string> _requestedUrls = new List<string>();
 		string _latestRegionName;
 
         /// <summary>
         /// The second parameter is used as the region name.
         /// </summary>
-        void ViewItemWhenMoreInformationIsAvailable(string viewName, string moduleName, string originalStream)
+        void ViewItemWhenMoreInformationIsAvailable(string viewName, string regionName, string originalStream)
         {
             var viewItem = _viewRegistrationService.CreateViewItem(viewName);
 
             // The view is only added when the region exists and is Main or Aux.
-            if (regionIsViewAware(moduleName, viewItem))
+            if (regionIsViewAware(regionName, viewItem))
             {
                 var wrappedViewItem = PrismViewItem.Wrap(viewItem);
                 wrappedViewItem.OriginalStream = originalStream;
 
-                var region = _regionManager.Regions[moduleName];
+                var region = _regionManager.Regions[regionName];
                 region.Add(wrappedViewItem);
 
-                var view = wrappedViewItem;
                 OnViewLoadCompleted(wrappedViewItem);
 
-                if (view is FrameworkElement)
+                if (wrappedViewItem is FrameworkElement)
                 {
                     // A FrameworkElement's Tag is read as the current main URL and must not be
                     // null here.
-                    _currentMainRegionUrl = ((FrameworkElement) view).Tag.ToString();
+                    _currentMainRegionUrl = ((FrameworkElement) wrappedViewItem).Tag.ToString();
                 }
             }
         }
@@ -118,9 +117,9 @@ namespace PrismExtensions.Navigation
         }
 
 
-        bool regionIsViewAware(string moduleName, object viewItem)
+        bool regionIsViewAware(string regionName, object viewItem)
         {
-            return !string.IsNullOrEmpty(moduleName) && _regionManager.Regions.ContainsRegionWithName(moduleName) && IsRegionViewAware(_regionManager.Regions[moduleName]);
+            return !string.IsNullOrEmpty(regionName) && _regionManager.Regions.ContainsRegionWithName(regionName) && IsRegionViewAware(_regionManager.Regions[regionName]);
         }
 
         public string CurrentMainRegionUrl

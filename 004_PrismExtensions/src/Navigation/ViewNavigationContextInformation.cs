@@ -16,7 +16,7 @@ namespace PrismExtensions.Navigation
 		/// <summary>
 		/// True when a module name is present, whether or not a view name is.
 		/// </summary>
-		public bool ViewIsinModule
+		public bool ViewIsInModule
 		{
 			get { return !string.IsNullOrEmpty(ModuleName); }
 		}

@@ -40,8 +40,7 @@ namespace PrismNavigationFramework.Infrastructure
 
         private ModuleInfo GetModuleInfoFromModuleCatalog(string moduleName)
         {
-            var moduleInfo = _moduleCatalog.Modules.Where(p => p.ModuleName.ToLower() == moduleName.ToLower()).FirstOrDefault();
-            return moduleInfo;
+            return _moduleCatalog.Modules.Where(p => p.ModuleName.ToLower() == moduleName.ToLower()).FirstOrDefault();
         }
 
         /// <summary>
@@ -68,12 +67,12 @@ namespace PrismNavigationFramework.Infrastructure
             else
             {
                 var moduleNameToSearch = string.Format(DefaultModuleNameFormat, urlFriendlyModuleName);
-                var moduleInfoInModuleCatalog2 = GetModuleInfoFromModuleCatalog(moduleNameToSearch);
-                if (moduleInfoInModuleCatalog2 != null)
+                var moduleInfoFoundWithDefaultFormat = GetModuleInfoFromModuleCatalog(moduleNameToSearch);
+                if (moduleInfoFoundWithDefaultFormat != null)
                 {
                     // register the module then because it has not been registered before.
-                    RegisterModuleName(urlFriendlyModuleName, moduleInfoInModuleCatalog2.ModuleName);
-                    return moduleInfoInModuleCatalog2.ModuleName;
+                    RegisterModuleName(urlFriendlyModuleName, moduleInfoFoundWithDefaultFormat.ModuleName);
+                    return moduleInfoFoundWithDefaultFormat.ModuleName;
                 }
             } 
             throw new System.Exception(string.Format("Could not find a way to identify module with name {0}", urlFriendlyModuleName));

@@ -8,12 +8,10 @@ namespace PrismNavigationFramework.Infrastructure
 	/// </summary>
 	public partial class ModuleNamesRegistrationService : IModuleNamesRegistrationService
 	{
-		IDictionary<string, string> moduleNamesDictionary { get { return _registeredModuleNames; } }
-
 		public void Register(string moduleUrlFriendlyName, string moduleName)
 		{
 			// Registering the same friendly name again overwrites the earlier mapping.
-			moduleNamesDictionary[moduleUrlFriendlyName] = moduleName;
+			_registeredModuleNames[moduleUrlFriendlyName] = moduleName;
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace PrismNavigationFramework.Infrastructure
     {
         private readonly IModuleManager _moduleManager;
         private readonly ILoadedModulesRegistrationService _loadedModulesRegistrationService;
-        private readonly IModuleNamesRegistrationService _moduleNameTranslationService;
+        private readonly IModuleNamesRegistrationService _moduleNamesRegistrationService;
         /// <summary>
         /// The url friendly name each real module name was asked for by, for the completion event.
         /// </summary>
@@ -21,10 +21,10 @@ namespace PrismNavigationFramework.Infrastructure
 
         public PrismModuleLoadingService(IModuleManager moduleManager, 
             ILoadedModulesRegistrationService loadedModulesRegistrationService, 
-            IModuleNamesRegistrationService moduleNameTranslationService)
+            IModuleNamesRegistrationService moduleNamesRegistrationService)
         {
             _loadedModulesRegistrationService = loadedModulesRegistrationService;
-            _moduleNameTranslationService = moduleNameTranslationService;
+            _moduleNamesRegistrationService = moduleNamesRegistrationService;
             _moduleManager = moduleManager;
             // Subscribed once per instance; the container registers this service as a singleton,
             // so completions are not reported twice.
@@ -74,7 +74,7 @@ namespace PrismNavigationFramework.Infrastructure
             try
             {
                 // First, we need to get the real module name (not the user-friendly module name, which the method receives as a parameter)
-                var realModuleName = _moduleNameTranslationService.GetRealModuleName(moduleUrlFriendlyName);
+                var realModuleName = _moduleNamesRegistrationService.GetRealModuleName(moduleUrlFriendlyName);
                 _moduleUrlFriendlyNames[realModuleName] = moduleUrlFriendlyName;
                 OnModuleDownloadStateChanged(realModuleName, ModuleDownloadStatus.StartingDownload);
 

@@ -57,12 +57,12 @@ namespace PrismNavigationFramework.MVVM
             // Matches case-insensitively either an interface named "I{name}View" or a class named
             // "{name}View"; for "Orders" that is IOrdersView or OrdersView, whichever registration
             // comes first.
-            var viewInterfaceType = _unityContainer.Registrations.Where(p => (p.RegisteredType.IsInterface && p.RegisteredType.Name.ToLower() == viewInterfaceName.ToLower()) ||
-                                                                             (!p.RegisteredType.IsInterface && p.RegisteredType.Name.ToLower() == string.Format("{0}View", viewName).ToLower())).FirstOrDefault();
+            var viewRegistration = _unityContainer.Registrations.Where(p => (p.RegisteredType.IsInterface && p.RegisteredType.Name.ToLower() == viewInterfaceName.ToLower()) ||
+                                                                            (!p.RegisteredType.IsInterface && p.RegisteredType.Name.ToLower() == string.Format("{0}View", viewName).ToLower())).FirstOrDefault();
 
-            if (viewInterfaceType != null)
+            if (viewRegistration != null)
             {
-                return CreateView(viewInterfaceType.RegisteredType);
+                return CreateView(viewRegistration.RegisteredType);
             }
 
             // Returns null when nothing matches, and callers must handle that.

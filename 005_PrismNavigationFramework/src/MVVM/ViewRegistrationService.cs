@@ -52,8 +52,7 @@ namespace PrismNavigationFramework.MVVM
             // registered against the concrete view type.
             if (viewType.IsInterface)
             {
-                Type type = FindTypeImplementingInterface(viewType);
-                viewType = type;
+                viewType = FindTypeImplementingInterface(viewType);
             }
             
 

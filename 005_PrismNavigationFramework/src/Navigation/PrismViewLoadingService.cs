@@ -76,8 +76,8 @@ namespace PrismNavigationFramework.Navigation
                 while (_queueOfViewsToDownloadWhenTheirModuleIsDownloaded.Any())
                 {
                     var pendingView = _queueOfViewsToDownloadWhenTheirModuleIsDownloaded.Dequeue();
-                    var isVewFromNewlyDownloadedModule = (pendingView.ModuleName.ToLower() == e.ModuleName.ToLower());
-                    if(isVewFromNewlyDownloadedModule)
+                    var isViewFromNewlyDownloadedModule = (pendingView.ModuleName.ToLower() == e.ModuleName.ToLower());
+                    if(isViewFromNewlyDownloadedModule)
                     {
                         LoadViewToRegion(pendingView.RegionName, pendingView.ViewName, pendingView.Path);
                     }

@@ -20,7 +20,7 @@ namespace PrismNavigationFramework.Navigation
         /// <summary>
         /// True whenever a module name is present, whatever the view name holds.
         /// </summary>
-        public bool ViewIsinModule
+        public bool ViewIsInModule
         {
             get
             {
