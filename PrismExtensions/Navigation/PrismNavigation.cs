@@ -19,7 +19,7 @@ namespace PrismExtensions.Navigation
 		{
 			get { return DesignerProperties.IsInDesignTool; }
 		}
-		IPrismViewLoadingService _prismViewLoadingService
+		IPrismViewLoadingService PrismViewLoadingService
 		{
 			get
 			{
@@ -27,7 +27,7 @@ namespace PrismExtensions.Navigation
 				return ServiceLocator.Current.GetInstance<IPrismViewLoadingService>();
 			}
 		}
-		IPrismNavigationConfiguration _prismNavigationConfiguration
+		IPrismNavigationConfiguration PrismNavigationConfiguration
 		{
 			get
 			{
@@ -82,12 +82,12 @@ namespace PrismExtensions.Navigation
 				}
 				else
 				{
-					Application.Current.Host.NavigationState = string.Format("/{0}/{1}", _prismNavigationConfiguration.DefaultModuleName, _prismNavigationConfiguration.DefaultViewName);
+					Application.Current.Host.NavigationState = string.Format("/{0}/{1}", PrismNavigationConfiguration.DefaultModuleName, PrismNavigationConfiguration.DefaultViewName);
 				}
 			}
 
 				// pop-out client application: load newly-navigated-to page
-			else if (Application.Current.Host.NavigationState != _prismViewLoadingService.CurrentMainRegionUrl)
+			else if (Application.Current.Host.NavigationState != PrismViewLoadingService.CurrentMainRegionUrl)
 			{
 				// A fragment present at start-up raises no change event, so it is loaded here
 				// unless it is already what the main region shows.
@@ -107,7 +107,7 @@ namespace PrismExtensions.Navigation
 		public string MainRegionName
 		{
 			// Reads and writes go to the shared configuration singleton, not to this control.
-			get { return _prismNavigationConfiguration.MainRegionName; }
+			get { return PrismNavigationConfiguration.MainRegionName; }
 			set
 			{
 				if(IsDesignTime)
@@ -115,7 +115,7 @@ namespace PrismExtensions.Navigation
 				}
 				else
 				{
-					_prismNavigationConfiguration.MainRegionName = value;
+					PrismNavigationConfiguration.MainRegionName = value;
 				} 
 			}
 		}
@@ -127,13 +127,13 @@ namespace PrismExtensions.Navigation
 
 		void LoadUrlToRegion(string newUrl, string regionName)
 		{
-			_prismViewLoadingService.LoadUrlToRegion(newUrl, regionName);			
+			PrismViewLoadingService.LoadUrlToRegion(newUrl, regionName);			
 		}
 
 		void HostNavigationStateChanged(object sender, NavigationStateChangedEventArgs e)
 		{
 			// An address the loading service set for the view it shows is not loaded again.
-			if (_prismViewLoadingService.UrlNeedsToBeLoadedToMainRegion(e.NewNavigationState))
+			if (PrismViewLoadingService.UrlNeedsToBeLoadedToMainRegion(e.NewNavigationState))
 			{
 				LoadUrlToRegion(e.NewNavigationState, MainRegionName);
 			}

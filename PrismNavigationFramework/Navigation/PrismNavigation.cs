@@ -33,7 +33,7 @@ namespace PrismNavigationFramework.Navigation
         /// Resolved on each access and null in the designer, so members that use it must not run at
         /// design time.
         /// </summary>
-        private IPrismViewLoadingService _prismViewLoadingService
+        private IPrismViewLoadingService PrismViewLoadingService
         {
             get
             {
@@ -46,7 +46,7 @@ namespace PrismNavigationFramework.Navigation
             }
         }
 
-        private IPrismNavigationConfiguration _prismNavigationConfiguration
+        private IPrismNavigationConfiguration PrismNavigationConfiguration
         {
             get
             {
@@ -108,13 +108,13 @@ namespace PrismNavigationFramework.Navigation
                 {
                     // With no DefaultApplicationUrl, builds "/Module/View" from the configuration,
                     // e.g. "/Home/Start".
-                    Application.Current.Host.NavigationState = string.Format("/{0}/{1}", _prismNavigationConfiguration.DefaultModuleName, _prismNavigationConfiguration.DefaultViewName);
+                    Application.Current.Host.NavigationState = string.Format("/{0}/{1}", PrismNavigationConfiguration.DefaultModuleName, PrismNavigationConfiguration.DefaultViewName);
                 }
             }
             else
             {
                 // We don't really need to load these views if the MainFrame is going to load the exact same view.
-                if (Application.Current.Host.NavigationState != _prismViewLoadingService.CurrentMainRegionUrl)
+                if (Application.Current.Host.NavigationState != PrismViewLoadingService.CurrentMainRegionUrl)
                 {
                     NavigationStateChanged(Application.Current.Host.NavigationState);    
                 }
@@ -136,7 +136,7 @@ namespace PrismNavigationFramework.Navigation
         {
             get
             {
-                return _prismNavigationConfiguration.MainRegionName;
+                return PrismNavigationConfiguration.MainRegionName;
             }
             set
             {
@@ -147,7 +147,7 @@ namespace PrismNavigationFramework.Navigation
                     return;
                 }
 
-                _prismNavigationConfiguration.MainRegionName = value;
+                PrismNavigationConfiguration.MainRegionName = value;
             }
         }
 
@@ -158,7 +158,7 @@ namespace PrismNavigationFramework.Navigation
 
         private void LoadUrlToRegion(string newUrl, string regionName)
         {
-            _prismViewLoadingService.LoadUrlToRegion(newUrl, regionName);
+            PrismViewLoadingService.LoadUrlToRegion(newUrl, regionName);
         }
 
         /// <summary>
@@ -167,7 +167,7 @@ namespace PrismNavigationFramework.Navigation
         /// </summary>
         void HostNavigationStateChanged(object sender, NavigationStateChangedEventArgs e)
         {
-            if (_prismViewLoadingService.UrlNeedsToBeLoadedToMainRegion(e.NewNavigationState))
+            if (PrismViewLoadingService.UrlNeedsToBeLoadedToMainRegion(e.NewNavigationState))
             {
                 LoadUrlToRegion(e.NewNavigationState, MainRegionName);
             }

@@ -29,7 +29,7 @@ namespace PrismExtensions.Navigation.Controls
 		/// Looked up on every access; in the designer it is null, so no service locator is touched
 		/// there.
 		/// </summary>
-		private static IPrismViewLoadingService _prismViewLoadingService {
+		private static IPrismViewLoadingService PrismViewLoadingService {
 			get {
 				if (IsDesignTime)
 					return null;
@@ -40,7 +40,7 @@ namespace PrismExtensions.Navigation.Controls
 		public bool Navigate(Uri source)
 		{
 			// Name is the target region, set from the region name when the behavior attaches.
-			_prismViewLoadingService.LoadUrlToRegion(source.OriginalString, Name);	
+			PrismViewLoadingService.LoadUrlToRegion(source.OriginalString, Name);	
 			return true;
 		}
 

@@ -24,7 +24,7 @@ namespace PrismNavigationFramework.Navigation.Controls
         /// Resolved on every access; returns null in the designer, so Navigate must not be called
         /// at design time.
         /// </summary>
-        static IPrismViewLoadingService _prismViewLoadingService
+        static IPrismViewLoadingService PrismViewLoadingService
         {
             get
             {
@@ -39,7 +39,7 @@ namespace PrismNavigationFramework.Navigation.Controls
 
         public bool Navigate(Uri source)
         {
-            _prismViewLoadingService.LoadUrlToRegion(source.OriginalString, Name);
+            PrismViewLoadingService.LoadUrlToRegion(source.OriginalString, Name);
             return true;
         }
     }
