@@ -82,9 +82,6 @@ namespace PrismExtensions.Navigation
 		IList<string> _requestedUrls = new List<string>();
 		string _latestRegionName;
 
-        /// <summary>
-        /// The second parameter is used as the region name.
-        /// </summary>
         void ViewItemWhenMoreInformationIsAvailable(string viewName, string regionName, string originalStream)
         {
             var viewItem = _viewRegistrationService.CreateViewItem(viewName);
